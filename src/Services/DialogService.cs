@@ -17,6 +17,20 @@ namespace CCforPathfinder.Services
             isLoading = true;
         }
 
+        /// <summary>
+        /// Hides the overlay and shows the toast that Toast held back while it was up.
+        /// </summary>
+        public void DismissLoadingMessage()
+        {
+            UserDialogs.Instance.HideLoading();
+            isLoading = false;
+            if (delayedToast)
+            {
+                delayedToast = false;
+                Device.BeginInvokeOnMainThread(() => UserDialogs.Instance.Toast(ToastConfig));
+            }
+        }
+
         private ToastConfig _toastConfig;
 
         private bool isLoading;
