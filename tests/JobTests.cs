@@ -123,7 +123,7 @@ namespace CCforPathfinder.Tests
             Assert.Equal(new[] { "Aria" }, Use.Rows());
             var aria = Use.Stored("Aria");
             Assert.Equal(Enumerable.Repeat(-1, 40), aria.PreparedSpells);
-            Assert.Equal(0, aria.SpellCasts0 + aria.SpellCasts1 + aria.SpellCasts5 + aria.SpellCasts9);
+            Assert.Equal(0, aria.SpellCasts0 + aria.SpellCasts1 + aria.SpellCasts2 + aria.SpellCasts3 + aria.SpellCasts4 + aria.SpellCasts5 + aria.SpellCasts6 + aria.SpellCasts7 + aria.SpellCasts8 + aria.SpellCasts9);
 
             Phone.Click(1);
             Phone.Click(1);
