@@ -2,6 +2,7 @@ using System.Linq;
 using CCforPathfinder.Data;
 using CCforPathfinder.Models;
 using Host;
+using Xamarin.Forms;
 using Xunit;
 
 namespace CCforPathfinder.Tests
@@ -200,6 +201,13 @@ namespace CCforPathfinder.Tests
             Assert.Equal("CharacterPage", Use.Page);
             Assert.Equal(3, Phone.Navigation.Navigation.NavigationStack.Count);
             Assert.Equal(new[] { "Spell 4", "Spell 10" }, Use.Rows().Select(r => r.Split(" | ")[0]));
+
+            Phone.Tap(1);
+            var delete = ((StackLayout)((ContentPage)Phone.CurrentPage).Content).Children.OfType<Button>().Single();
+            Phone.Ui.Run(() => { delete.SendClicked(); delete.SendClicked(); });
+            Assert.Equal(new[] { 9, -1 }, Use.Stored("Eve").PreparedSpells.Take(2));
+            Assert.Equal("CharacterPage", Use.Page);
+            Assert.Equal(3, Phone.Navigation.Navigation.NavigationStack.Count);
         }
 
         [Fact]

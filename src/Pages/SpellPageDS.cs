@@ -492,6 +492,9 @@ namespace CCforPathfinder.Pages
         /// </summary>
         private async void deleteSpellsButtonClicked(object sender, EventArgs e, Spell spell, SpellTracker spellTracker)
         {
+            // A second tap before this handler ends would remove another page and spell, so the
+            // button takes no more taps; the page is popped at the end.
+            ((Button)sender).IsEnabled = false;
             // All spells are loaded before anything changes, so the new CharacterPage gets the
             // full spell list to resolve the tracker's IDs against.
             List<Spell> data = await App.Database.GetAllAsync<Spell>();

@@ -27,7 +27,8 @@ namespace CCforPathfinder.Services
             if (delayedToast)
             {
                 delayedToast = false;
-                Device.BeginInvokeOnMainThread(() => UserDialogs.Instance.Toast(ToastConfig));
+                var config = ToastConfig;
+                Device.BeginInvokeOnMainThread(() => UserDialogs.Instance.Toast(config));
             }
         }
 
@@ -37,8 +38,8 @@ namespace CCforPathfinder.Services
         private bool delayedToast;
 
         /// <summary>
-        /// Built lazily and reused, so each Toast call overwrites the message and duration of the
-        /// one shared config.
+        /// Built lazily. Toast starts a new one on each call, so a toast still waiting for the main
+        /// thread keeps its own message and duration.
         /// </summary>
         private ToastConfig ToastConfig =>
              _toastConfig ?? (_toastConfig = new ToastConfig(string.Empty)
@@ -52,11 +53,13 @@ namespace CCforPathfinder.Services
 
         public void Toast(string message, int priority = 500, string description = null, int timeoutMilis = 5000)
         {
+            _toastConfig = null;
+            var config = ToastConfig;
             // The two leading spaces add padding before the text inside the toast.
-            ToastConfig.Message = "  " + message;
-            ToastConfig.SetDuration(timeoutMilis);
+            config.Message = "  " + message;
+            config.SetDuration(timeoutMilis);
             // While loading is shown, the toast is not displayed but only marked as pending; the
-            // config keeps the latest message.
+            // config kept is the latest one.
             if (isLoading)
             {
                 delayedToast = true;
@@ -64,7 +67,7 @@ namespace CCforPathfinder.Services
             }
 
             // Marshalled to the main thread because Toast can be called from a background thread.
-            Device.BeginInvokeOnMainThread(() => UserDialogs.Instance.Toast(ToastConfig));
+            Device.BeginInvokeOnMainThread(() => UserDialogs.Instance.Toast(config));
         }
 
         public void Alert(string message, string title = null)
