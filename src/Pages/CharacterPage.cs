@@ -24,7 +24,7 @@ namespace CCforPathfinder.Pages
 		/// The spell list is the full catalogue that PreparedSpells indexes into. It is also used
 		/// to look up the spell that is opened when a row is tapped.
 		/// </summary>
-		public CharacterPage(SpellTracker spellTracker, List<Spell> spell)
+		public CharacterPage(SpellTracker spellTracker, List<Spell> spells)
 		{
             listView = new ListView();
             // On Android the navigation bar is hidden; the other platforms keep it.
@@ -47,7 +47,7 @@ namespace CCforPathfinder.Pages
             var spellCasts8 = new Label { Text = "Lvl 8 SpellCasts: " + spellTracker.SpellCasts8.ToString(), FontSize = 10, HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center };
             var spellCasts9 = new Label { Text = "Lvl 9 SpellCasts: " + spellTracker.SpellCasts9.ToString(), FontSize = 10, HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center };
             //spell grid
-            StackLayout spellCastStackLayout = new StackLayout
+            StackLayout level1StackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
             };
@@ -58,11 +58,11 @@ namespace CCforPathfinder.Pages
             spellPlus1.Clicked += (sender, e) => Spell1Plus_Clicked(sender, e, spellTracker, spellCasts1);
             Button spellMinus1 = new Button { Image = "minus_button.png", Margin = new Thickness(0, 0, 5, 0), HorizontalOptions = LayoutOptions.CenterAndExpand, VerticalOptions = LayoutOptions.Center, WidthRequest = 25, HeightRequest = 25 };
             spellMinus1.Clicked += (sender, e) => Spell1Minus_Clicked(sender, e, spellTracker, spellCasts1);
-            spellCastStackLayout.Children.Add(spellMinus1);
-            spellCastStackLayout.Children.Add(spellCasts1);
-            spellCastStackLayout.Children.Add(spellPlus1);
+            level1StackLayout.Children.Add(spellMinus1);
+            level1StackLayout.Children.Add(spellCasts1);
+            level1StackLayout.Children.Add(spellPlus1);
 
-            StackLayout spellCast1StackLayout = new StackLayout
+            StackLayout level2StackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
             };
@@ -70,11 +70,11 @@ namespace CCforPathfinder.Pages
             spellPlus2.Clicked += (sender, e) => Spell2Plus_Clicked(sender, e, spellTracker, spellCasts2);
             Button spellMinus2 = new Button { Image = "minus_button.png", Margin = new Thickness(0, 0, 5, 0), HorizontalOptions = LayoutOptions.CenterAndExpand, VerticalOptions = LayoutOptions.Center, WidthRequest = 25, HeightRequest = 25 };
             spellMinus2.Clicked += (sender, e) => Spell2Minus_Clicked(sender, e, spellTracker, spellCasts2);
-            spellCast1StackLayout.Children.Add(spellMinus2);
-            spellCast1StackLayout.Children.Add(spellCasts2);
-            spellCast1StackLayout.Children.Add(spellPlus2);
+            level2StackLayout.Children.Add(spellMinus2);
+            level2StackLayout.Children.Add(spellCasts2);
+            level2StackLayout.Children.Add(spellPlus2);
 
-            StackLayout spellCast2StackLayout = new StackLayout
+            StackLayout level3StackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
             };
@@ -82,11 +82,11 @@ namespace CCforPathfinder.Pages
             spellPlus3.Clicked += (sender, e) => Spell3Plus_Clicked(sender, e, spellTracker, spellCasts3);
             Button spellMinus3 = new Button { Image = "minus_button.png", Margin = new Thickness(0, 0, 5, 0), HorizontalOptions = LayoutOptions.CenterAndExpand, VerticalOptions = LayoutOptions.Center, WidthRequest = 25, HeightRequest = 25 };
             spellMinus3.Clicked += (sender, e) => Spell3Minus_Clicked(sender, e, spellTracker, spellCasts3);
-            spellCast2StackLayout.Children.Add(spellMinus3);
-            spellCast2StackLayout.Children.Add(spellCasts3);
-            spellCast2StackLayout.Children.Add(spellPlus3);
+            level3StackLayout.Children.Add(spellMinus3);
+            level3StackLayout.Children.Add(spellCasts3);
+            level3StackLayout.Children.Add(spellPlus3);
             
-            StackLayout spellCast3StackLayout = new StackLayout
+            StackLayout level4StackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
             };
@@ -94,11 +94,11 @@ namespace CCforPathfinder.Pages
             spellPlus4.Clicked += (sender, e) => Spell4Plus_Clicked(sender, e, spellTracker, spellCasts4);
             Button spellMinus4 = new Button { Image = "minus_button.png", Margin = new Thickness(0, 0, 5, 0), HorizontalOptions = LayoutOptions.CenterAndExpand, VerticalOptions = LayoutOptions.Center, WidthRequest = 25, HeightRequest = 25 };
             spellMinus4.Clicked += (sender, e) => Spell4Minus_Clicked(sender, e, spellTracker, spellCasts4);
-            spellCast3StackLayout.Children.Add(spellMinus4);
-            spellCast3StackLayout.Children.Add(spellCasts4);
-            spellCast3StackLayout.Children.Add(spellPlus4);
+            level4StackLayout.Children.Add(spellMinus4);
+            level4StackLayout.Children.Add(spellCasts4);
+            level4StackLayout.Children.Add(spellPlus4);
 
-            StackLayout spellCast4StackLayout = new StackLayout
+            StackLayout level5StackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
             };
@@ -106,11 +106,11 @@ namespace CCforPathfinder.Pages
             spellPlus5.Clicked += (sender, e) => Spell5Plus_Clicked(sender, e, spellTracker, spellCasts5);
             Button spellMinus5 = new Button { Image = "minus_button.png", Margin = new Thickness(0, 0, 5, 0), HorizontalOptions = LayoutOptions.CenterAndExpand, VerticalOptions = LayoutOptions.Center, WidthRequest = 25, HeightRequest = 25 };
             spellMinus5.Clicked += (sender, e) => Spell5Minus_Clicked(sender, e, spellTracker, spellCasts5);
-            spellCast4StackLayout.Children.Add(spellMinus5);
-            spellCast4StackLayout.Children.Add(spellCasts5);
-            spellCast4StackLayout.Children.Add(spellPlus5);
+            level5StackLayout.Children.Add(spellMinus5);
+            level5StackLayout.Children.Add(spellCasts5);
+            level5StackLayout.Children.Add(spellPlus5);
 
-            StackLayout spellCast5StackLayout = new StackLayout
+            StackLayout level6StackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
             };
@@ -118,11 +118,11 @@ namespace CCforPathfinder.Pages
             spellPlus6.Clicked += (sender, e) => Spell6Plus_Clicked(sender, e, spellTracker, spellCasts6);
             Button spellMinus6 = new Button { Image = "minus_button.png", Margin = new Thickness(0, 0, 5, 0), HorizontalOptions = LayoutOptions.CenterAndExpand, VerticalOptions = LayoutOptions.Center, WidthRequest = 25, HeightRequest = 25 };
             spellMinus6.Clicked += (sender, e) => Spell6Minus_Clicked(sender, e, spellTracker, spellCasts6);
-            spellCast5StackLayout.Children.Add(spellMinus6);
-            spellCast5StackLayout.Children.Add(spellCasts6);
-            spellCast5StackLayout.Children.Add(spellPlus6);
+            level6StackLayout.Children.Add(spellMinus6);
+            level6StackLayout.Children.Add(spellCasts6);
+            level6StackLayout.Children.Add(spellPlus6);
 
-            StackLayout spellCast6StackLayout = new StackLayout
+            StackLayout level7StackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
             };
@@ -130,11 +130,11 @@ namespace CCforPathfinder.Pages
             spellPlus7.Clicked += (sender, e) => Spell7Plus_Clicked(sender, e, spellTracker, spellCasts7);
             Button spellMinus7 = new Button { Image = "minus_button.png", Margin = new Thickness(0, 0, 5, 0), HorizontalOptions = LayoutOptions.CenterAndExpand, VerticalOptions = LayoutOptions.Center, WidthRequest = 25, HeightRequest = 25 };
             spellMinus7.Clicked += (sender, e) => Spell7Minus_Clicked(sender, e, spellTracker, spellCasts7);
-            spellCast6StackLayout.Children.Add(spellMinus7);
-            spellCast6StackLayout.Children.Add(spellCasts7);
-            spellCast6StackLayout.Children.Add(spellPlus7);
+            level7StackLayout.Children.Add(spellMinus7);
+            level7StackLayout.Children.Add(spellCasts7);
+            level7StackLayout.Children.Add(spellPlus7);
 
-            StackLayout spellCast7StackLayout = new StackLayout
+            StackLayout level8StackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
             };
@@ -142,11 +142,11 @@ namespace CCforPathfinder.Pages
             spellPlus8.Clicked += (sender, e) => Spell8Plus_Clicked(sender, e, spellTracker, spellCasts8);
             Button spellMinus8 = new Button { Image = "minus_button.png", Margin = new Thickness(0, 0, 5, 0), HorizontalOptions = LayoutOptions.CenterAndExpand, VerticalOptions = LayoutOptions.Center, WidthRequest = 25, HeightRequest = 25 };
             spellMinus8.Clicked += (sender, e) => Spell8Minus_Clicked(sender, e, spellTracker, spellCasts8);
-            spellCast7StackLayout.Children.Add(spellMinus8);
-            spellCast7StackLayout.Children.Add(spellCasts8);
-            spellCast7StackLayout.Children.Add(spellPlus8);
+            level8StackLayout.Children.Add(spellMinus8);
+            level8StackLayout.Children.Add(spellCasts8);
+            level8StackLayout.Children.Add(spellPlus8);
 
-            StackLayout spellCast8StackLayout = new StackLayout
+            StackLayout level9StackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
             };
@@ -154,24 +154,23 @@ namespace CCforPathfinder.Pages
             spellPlus9.Clicked += (sender, e) => Spell9Plus_Clicked(sender, e, spellTracker, spellCasts9);
             Button spellMinus9 = new Button { Image = "minus_button.png", Margin = new Thickness(0, 0, 5, 0), HorizontalOptions = LayoutOptions.CenterAndExpand, VerticalOptions = LayoutOptions.Center, WidthRequest = 25, HeightRequest = 25 };
             spellMinus9.Clicked += (sender, e) => Spell9Minus_Clicked(sender, e, spellTracker, spellCasts9);
-            spellCast8StackLayout.Children.Add(spellMinus9);
-            spellCast8StackLayout.Children.Add(spellCasts9);
-            spellCast8StackLayout.Children.Add(spellPlus9);
+            level9StackLayout.Children.Add(spellMinus9);
+            level9StackLayout.Children.Add(spellCasts9);
+            level9StackLayout.Children.Add(spellPlus9);
 
             // The columns are set up so that levels 2, 4, 6 and 8 go on the left and levels 1, 3,
-            // 5, 7 and 9 on the right. The names of the row layouts are offset by one from the
-            // level they hold; for example, spellCast1StackLayout holds level 2.
+            // 5, 7 and 9 on the right.
             StackLayout buttonGridLeft = new StackLayout();
-            buttonGridLeft.Children.Add(spellCast1StackLayout);
-            buttonGridLeft.Children.Add(spellCast3StackLayout);
-            buttonGridLeft.Children.Add(spellCast5StackLayout);
-            buttonGridLeft.Children.Add(spellCast7StackLayout);
+            buttonGridLeft.Children.Add(level2StackLayout);
+            buttonGridLeft.Children.Add(level4StackLayout);
+            buttonGridLeft.Children.Add(level6StackLayout);
+            buttonGridLeft.Children.Add(level8StackLayout);
             StackLayout buttonGridRight = new StackLayout();
-            buttonGridRight.Children.Add(spellCastStackLayout);
-            buttonGridRight.Children.Add(spellCast2StackLayout);
-            buttonGridRight.Children.Add(spellCast4StackLayout);
-            buttonGridRight.Children.Add(spellCast6StackLayout);
-            buttonGridRight.Children.Add(spellCast8StackLayout);
+            buttonGridRight.Children.Add(level1StackLayout);
+            buttonGridRight.Children.Add(level3StackLayout);
+            buttonGridRight.Children.Add(level5StackLayout);
+            buttonGridRight.Children.Add(level7StackLayout);
+            buttonGridRight.Children.Add(level9StackLayout);
             // Each column asks for half the screen width. The left column gets a top margin of 15
             // to line up with the right column, which has one more row.
             buttonGridLeft.WidthRequest = App.ScreenWidth / 2;
@@ -193,13 +192,13 @@ namespace CCforPathfinder.Pages
                     // Prepared spells are packed at the front of the array, and the first -1 marks
                     // the end, so anything stored after it is never shown. Each value is used as
                     // an index into the full spell list; for example, a value of 12 shows
-                    // spell[12]. The list passed in must therefore be in the same order the
+                    // spells[12]. The list passed in must therefore be in the same order the
                     // indices were saved with.
                     if(spellTracker.PreparedSpells[i] == -1)
                     {
                         break;
                     }
-                        myData.Add(spell[spellTracker.PreparedSpells[i]]);
+                        myData.Add(spells[spellTracker.PreparedSpells[i]]);
                 }
 
             // Set source of data for the ListView
@@ -214,7 +213,7 @@ namespace CCforPathfinder.Pages
 
             // ListView Event to handle user Select action
             listView.ItemSelected += (sender, e) =>
-            SpellSelected(sender, e, spell, spell.IndexOf(listView.SelectedItem), spellTracker);
+            SpellSelected(sender, e, spells, spells.IndexOf(listView.SelectedItem), spellTracker);
             
             StackLayout mainGrid = new StackLayout()
 			{
@@ -264,13 +263,13 @@ namespace CCforPathfinder.Pages
         {
             // The full spell table is loaded on every click, so the add screen always gets the
             // current catalogue.
-            var spell = await App.Database.GetAllAsync<Spell>();
+            var spells = await App.Database.GetAllAsync<Spell>();
             // Slot 38 is the last one this check looks at, so the array must have at least 39
             // entries. Because spells are packed from the front, a -1 there means at least one
             // slot is still free. With all 39 filled, the alert is shown instead of opening the
             // add screen.
             if (data.PreparedSpells[38] == -1)
-            await Navigation.PushAsync(new ClassesViewSS(spell, data));
+            await Navigation.PushAsync(new ClassesViewSS(spells, data));
             else
             {
                 DialogService dialog = new DialogService();
