@@ -35,7 +35,7 @@ namespace CCforPathfinder.Views
 
             // The level number is the row's position in Levels, so Levels must list levels in
             // order from 0 with no gaps.
-            listView.ItemSelected += (sender, e) => ClassClicked(sender, e, data, (listView.ItemsSource as IList).IndexOf(listView.SelectedItem), ClassName);
+            listView.ItemSelected += (sender, e) => LevelSelected(sender, e, data, (listView.ItemsSource as IList).IndexOf(listView.SelectedItem), ClassName);
 
             StackLayout stackLayout = new StackLayout();
             stackLayout.Children.Add(btnAllSpells);
@@ -49,29 +49,29 @@ namespace CCforPathfinder.Views
             await Navigation.PushAsync(new ItemList(data));
         }
 
-        async void ClassClicked(object sender, SelectedItemChangedEventArgs e, List<Spell> data, int index, string ClassName)
+        async void LevelSelected(object sender, SelectedItemChangedEventArgs e, List<Spell> data, int index, string ClassName)
         {
             // Resetting SelectedItem at the end raises ItemSelected with a null item; this return
             // ends that second call.
             if (((ListView)sender).SelectedItem == null) return;
             var spellsForSelectedLevel = new List<Spell>();
-            var spellsForAll = new List<Spell>();
+            var distinctSpells = new List<Spell>();
             
             for (int i = 0; i < data.Count; i++)
             {
                 string[] spellClasses = data[i].Classes.Split(new string[] { ", " }, System.StringSplitOptions.None);
                 
-                foreach (string j in spellClasses)
+                foreach (string clazz in spellClasses)
                 {
                     // Exact match against "<class> <level>", e.g. "wizard" and index 2 give
                     // "wizard 2"; "wizard 12" does not match level 1.
-                    if (j == ClassName.ToLower() + " " + index)
+                    if (clazz == ClassName.ToLower() + " " + index)
                     {
                         spellsForSelectedLevel.Add(data[i]);
-                        // Copies each new match into spellsForAll and skips ones already present,
+                        // Copies each new match into distinctSpells and skips ones already present,
                         // so a spell appears at most once.
                         for (int k =0; k< spellsForSelectedLevel.Count; k++)
-                            if (!spellsForAll.Contains(spellsForSelectedLevel[k])) spellsForAll.Add(spellsForSelectedLevel[k]);
+                            if (!distinctSpells.Contains(spellsForSelectedLevel[k])) distinctSpells.Add(spellsForSelectedLevel[k]);
                     }
 
                 }
@@ -79,7 +79,7 @@ namespace CCforPathfinder.Views
 
             }
             // With no matches an alert is shown in place of an empty list page.
-            if (spellsForAll.ToArray().Length != 0) await Navigation.PushAsync(new ItemList(spellsForAll));
+            if (distinctSpells.Count != 0) await Navigation.PushAsync(new ItemList(distinctSpells));
             else
             {
                 DialogService ds = new DialogService();

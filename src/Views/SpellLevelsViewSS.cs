@@ -37,7 +37,7 @@ namespace CCforPathfinder.Views
             AllSpells.Clicked += (sender, e) => AllSpellsClicked(sender, e, data, spellTracker);
 
             //registers a tap event to take the person to the spell list for a specific level
-            listView.ItemSelected += (sender, e) => ClassClicked(sender, e, data, (listView.ItemsSource as IList).IndexOf(listView.SelectedItem), ClassName, spellTracker);
+            listView.ItemSelected += (sender, e) => LevelSelected(sender, e, data, (listView.ItemsSource as IList).IndexOf(listView.SelectedItem), ClassName, spellTracker);
 
             //layout for this page
             StackLayout stackLayout = new StackLayout();
@@ -54,7 +54,7 @@ namespace CCforPathfinder.Views
             await Navigation.PushAsync(new ItemListSS(data, spellTracker));
         }
 
-        private async void ClassClicked(object sender, SelectedItemChangedEventArgs e, List<Spell> data, int index, string ClassName, SpellTracker spellTracker)
+        private async void LevelSelected(object sender, SelectedItemChangedEventArgs e, List<Spell> data, int index, string ClassName, SpellTracker spellTracker)
         {
             // Clearing the selection at the end fires this handler again with null, and this check
             // ends that call.
@@ -66,7 +66,7 @@ namespace CCforPathfinder.Views
             //create a list of spells that are available for the selected class
             //at the selected spell level
             List<Spell> spells = new List<Spell>();
-            List<Spell> spells2 = new List<Spell>();
+            List<Spell> distinctSpells = new List<Spell>();
 
             for (int i = 0; i < data.Count; i++)
             {
@@ -85,18 +85,18 @@ namespace CCforPathfinder.Views
                         //need to cut down potential duplicates
                         for (int j = 0; j < spells.Count; j++)
                         {
-                            if (!spells2.Contains(spells[j]))
+                            if (!distinctSpells.Contains(spells[j]))
                             {
-                                spells2.Add(spells[j]);
+                                distinctSpells.Add(spells[j]);
                             }
                         }
                     }
                 }
             }
             // When nothing matches, an alert is shown instead of an empty list page.
-            if (spells2.ToArray().Length != 0)
+            if (distinctSpells.Count != 0)
             {
-                await Navigation.PushAsync(new ItemListSS(spells2, spellTracker));
+                await Navigation.PushAsync(new ItemListSS(distinctSpells, spellTracker));
             }
             else
             {
