@@ -51,7 +51,7 @@ namespace CCforPathfinder.Services
                  }
              });
 
-        public void Toast(string message, int priority = 500, string description = null, int timeoutMilis = 5000)
+        public void Toast(string message, int priority = MessagePriority.Regular, string description = null, int timeoutMilis = 5000)
         {
             _toastConfig = null;
             var config = ToastConfig;
