@@ -145,8 +145,7 @@ namespace CCforPathfinder.Models
             int res = 0;
             foreach (T item in items)
             {
-                int tmp = await database.DeleteAsync(item);
-                if (tmp != 0)
+                if (await database.DeleteAsync(item) != 0)
                     res++;
             }
             return res;

@@ -46,9 +46,8 @@ namespace CCforPathfinder.Models
         {
             get
             {
-                var sort = "?";
                 if (string.IsNullOrWhiteSpace(Name) || Name.Length == 0)
-                    return sort;
+                    return "?";
                 return Name[0].ToString().ToUpper();
             }
         }

@@ -511,16 +511,13 @@ namespace CCforPathfinder.Pages
                 {
                     // The left shift keeps the array length fixed, so the serialized array has the
                     // same number of slots before and after.
-                    int currentIndex = 0;
-                    // i + currentIndex always equals j, so each pass moves element j+1 into slot
-                    // j. For example, [4, 7, 9, -1] with 7 removed becomes [4, 9, 9, -1] before
-                    // the last slot is cleared.
+                    // Each pass moves element j+1 into slot j. For example, [4, 7, 9, -1] with 7
+                    // removed becomes [4, 9, 9, -1] before the last slot is cleared.
                     for (int j = i; j < spellTracker.PreparedSpells.Length - 1; j++)
                     {
                         // Entries after the removed one keep their relative order, so the prepared
                         // list is still shown in the same sequence.
-                        spellTracker.PreparedSpells[i + currentIndex] = spellTracker.PreparedSpells[j + 1];
-                        currentIndex++;
+                        spellTracker.PreparedSpells[j] = spellTracker.PreparedSpells[j + 1];
                     }
                     // The final slot is set to -1 after the shift. The example above ends as [4,
                     // 9, -1, -1], so trailing -1 values fill the freed slots.
